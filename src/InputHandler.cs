@@ -16,8 +16,8 @@ public class InputHandler : MonoBehaviour
     void Update()
     {
 
-        // GetKey fires every frame while the key is held, not just once per press.
-        if (Input.GetKey(KeyCode.Escape))
+        // Once per press, so a held back key does not also quit the menu it loads.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (SceneManager.GetActiveScene().name == "Menu") {
                 //Get the DIM game object, quit when it is hidden, hide it when it is fully visible;

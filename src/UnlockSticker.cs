@@ -66,8 +66,8 @@ public class UnlockSticker : MonoBehaviour
 
 		int index2 = UnityEngine.Random.Range(0, lockedStickers.Count);
 		Debug.Log("======================= Unlocked sticker: " + lockedStickers[index2].name + " ==============================");
-		// index points into tPaths, whose order can differ from texturePaths after swaps.
-		PopupImg.GetComponent<StickerPopUp>().SetSceneID(index);
+		// The scene follows the picked path's place in texturePaths, since tPaths is reordered by swaps.
+		PopupImg.GetComponent<StickerPopUp>().SetSceneID(texturePaths.IndexOf(tPaths[index]));
 		PopupImg.GetComponent<StickerPopUp>().SetUnlockedSticker(lockedStickers[index2].name);
 		PopupImg.mainTexture = lockedStickers[index2];
 
