@@ -20,6 +20,8 @@ public static class Program
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 			Command(line);
+		// Unity writes the prefs when the game quits.
+		PlayerPrefs.Save();
 	}
 
 	// A fresh engine with the prefs kept in prefsFile, the ad server stand-in and the first scene.
