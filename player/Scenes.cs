@@ -26,41 +26,39 @@ public static class Scenes
 		return go;
 	}
 
-	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
 	// An NGUI button wired to each target's method.
 	static GameObject Button(string name, Transform parent, Vector3 position, params EventDelegate[] onClick)
 	{
 		var go = Make(name, parent, position);
-		Add<UISprite>(go).spriteName = "button";
-		Add<UIButton>(go).onClick.AddRange(onClick);
+		go.AddComponent<UISprite>().spriteName = "button";
+		go.AddComponent<UIButton>().onClick.AddRange(onClick);
 		return go;
 	}
 
 	static void Loading(string campaignUrl)
 	{
-		Add<InputHandler>(new GameObject("InputHandler"));
+		new GameObject("InputHandler").AddComponent<InputHandler>();
 		var root = new GameObject("Loading");
-		Add<ResetSessionPrefs>(root).PrefsToReset = new[] { "GamesPlayedThisSession", "StickersUnlockedThisSession", "StickerScreensEnteredThisSession" };
-		Add<LogLaunchData>(root);
-		var load = Add<LoadLevel>(root);
+		root.AddComponent<ResetSessionPrefs>().PrefsToReset = new[] { "GamesPlayedThisSession", "StickersUnlockedThisSession", "StickerScreensEnteredThisSession" };
+		root.AddComponent<LogLaunchData>();
+		var load = root.AddComponent<LoadLevel>();
 		load.loadOnStart = true;
 		load.level = "Menu";
 		var fetcher = new GameObject("BannerFetcher");
-		Add<ZenderoBannerFetcher>(fetcher).bannerFetchURL = campaignUrl;
-		Add<DontDestroyOnL>(fetcher);
+		fetcher.AddComponent<ZenderoBannerFetcher>().bannerFetchURL = campaignUrl;
+		fetcher.AddComponent<DontDestroyOnL>();
 	}
 
 	static void Menu()
 	{
 		var ui = new GameObject("UI Root").transform;
 		var dim = Make("Dim", ui, Vector3.zero);
-		Add<UISprite>(dim).spriteName = "dim";
-		var dimTween = Add<TweenAlpha>(dim);
+		dim.AddComponent<UISprite>().spriteName = "dim";
+		var dimTween = dim.AddComponent<TweenAlpha>();
 		dimTween.to = 0.6f;
 		dimTween.duration = 0.3f;
 		var levels = Make("Levels", ui, new Vector3(0, -800, 0));
-		var levelsTween = Add<TweenPosition>(levels);
+		var levelsTween = levels.AddComponent<TweenPosition>();
 		levelsTween.from = new Vector3(0, -800, 0);
 		levelsTween.duration = 0.3f;
 		Button("Play", ui, new Vector3(0, -200, 0), new EventDelegate(dimTween, "PlayForward"), new EventDelegate(levelsTween, "PlayForward"));
@@ -69,42 +67,42 @@ public static class Scenes
 		for (int i = 1; i <= 3; i++)
 		{
 			var button = Make("Level " + i, levels.transform, new Vector3(-300 + 300 * i, 0, 0));
-			var control = Add<LevelButtonControl>(button);
+			var control = button.AddComponent<LevelButtonControl>();
 			control.lastLevel = last ?? button;
-			Add<UISprite>(button).spriteName = "lvl_icon_locked";
-			var key = Add<SetLevelName>(button);
-			var load = Add<LoadLevelByName>(button);
+			button.AddComponent<UISprite>().spriteName = "lvl_icon_locked";
+			var key = button.AddComponent<SetLevelName>();
+			var load = button.AddComponent<LoadLevelByName>();
 			button.GetComponent<UIButton>().onClick.AddRange(new[] { new EventDelegate(key, "SetKey"), new EventDelegate(load, "LoadLevel") });
 			for (int s = 1; s <= 3; s++)
-				Add<UISprite>(Make("Star " + s, button.transform, new Vector3(-60 + 40 * s, -60, 0)));
+				Make("Star " + s, button.transform, new Vector3(-60 + 40 * s, -60, 0)).AddComponent<UISprite>();
 			last = button;
 		}
-		Add<TutorialFinger>(Make("TutorialFinger", levels.transform, Vector3.zero));
+		Make("TutorialFinger", levels.transform, Vector3.zero).AddComponent<TutorialFinger>();
 
 		var mute = Make("Mute", ui, new Vector3(350, 250, 0));
-		Add<UISprite>(mute);
-		var muteIcon = Add<MuteIcon>(mute);
-		muteIcon.muteControl = Add<SoundMute>(mute);
-		Add<UIButton>(mute).onClick.Add(new EventDelegate(muteIcon, "ToogleMute"));
+		mute.AddComponent<UISprite>();
+		var muteIcon = mute.AddComponent<MuteIcon>();
+		muteIcon.muteControl = mute.AddComponent<SoundMute>();
+		mute.AddComponent<UIButton>().onClick.Add(new EventDelegate(muteIcon, "ToogleMute"));
 
 		var stickers = Button("Stickers", ui, new Vector3(-350, 250, 0));
-		var toStickers = Add<LoadLevel>(stickers);
+		var toStickers = stickers.AddComponent<LoadLevel>();
 		toStickers.level = "Stickers";
 		stickers.GetComponent<UIButton>().onClick.Add(new EventDelegate(toStickers, "Load"));
 
 		var moreGames = Button("More Games", ui, new Vector3(-350, -250, 0));
-		var url = Add<OpenURL>(moreGames);
+		var url = moreGames.AddComponent<OpenURL>();
 		url.url = "https://example.com/more-games";
 		moreGames.GetComponent<UIButton>().onClick.Add(new EventDelegate(url, "GoToUrl"));
 
 		var points = Button("Points", ui, new Vector3(0, 250, 0));
-		var random = Add<RandomPoints>(points);
-		random.pointsLabel = Add<UILabel>(points);
+		var random = points.AddComponent<RandomPoints>();
+		random.pointsLabel = points.AddComponent<UILabel>();
 		points.GetComponent<UIButton>().onClick.Add(new EventDelegate(random, "SetPoints"));
 
 		var loadingLabel = Button("Loading Label", ui, new Vector3(350, -250, 0));
-		Add<UILabel>(loadingLabel).text = "START";
-		var setLabel = Add<SetLabel>(loadingLabel);
+		loadingLabel.AddComponent<UILabel>().text = "START";
+		var setLabel = loadingLabel.AddComponent<SetLabel>();
 		loadingLabel.GetComponent<UIButton>().onClick.Add(new EventDelegate(setLabel, "ChangeText"));
 	}
 
@@ -122,20 +120,20 @@ public static class Scenes
 		var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
 		cameraObject.transform.position = camPositions.GetChild(0).position;
 		cameraObject.transform.rotation = Quaternion.Euler(0, 180, 0);
-		Add<Camera>(cameraObject);
-		var cameraMovement = Add<CameraMovement>(cameraObject);
+		cameraObject.AddComponent<Camera>();
+		var cameraMovement = cameraObject.AddComponent<CameraMovement>();
 		cameraMovement.camPosContainer = camPositions;
 
 		var aimLine = new GameObject("AimLine");
-		var creator = Add<BallCreator>(new GameObject("BallCreator"));
+		var creator = new GameObject("BallCreator").AddComponent<BallCreator>();
 		creator.ballSpawnsContainer = ballSpawns;
-		creator.lineRenderer = Add<LineRenderer>(aimLine);
+		creator.lineRenderer = aimLine.AddComponent<LineRenderer>();
 
 		var ball = EngineHost.MakePrefab("ball");
 		ball.tag = "Ball";
-		Add<Rigidbody>(ball).isKinematic = true;
-		Add<SphereCollider>(ball).radius = 0.25f;
-		var shoot = Add<ShootBall>(ball);
+		ball.AddComponent<Rigidbody>().isKinematic = true;
+		ball.AddComponent<SphereCollider>().radius = 0.25f;
+		var shoot = ball.AddComponent<ShootBall>();
 		shoot.kickForce = 2000;
 		shoot.kickMask = 1 << KickLayer;
 		shoot.ballAreaMask = 1 << BallAreaLayer;
@@ -151,35 +149,35 @@ public static class Scenes
 
 		var ballArea = Make("BallArea", null, ballSpawns.GetChild(0).position);
 		ballArea.layer = BallAreaLayer;
-		Add<BoxCollider>(ballArea).isTrigger = true;
+		ballArea.AddComponent<BoxCollider>().isTrigger = true;
 		var clickArea = Make("ClickArea", null, new Vector3(0, 0, -11));
 		clickArea.layer = KickLayer;
-		Add<BoxCollider>(clickArea).size = new Vector3(40, 30, 0.2f);
+		clickArea.AddComponent<BoxCollider>().size = new Vector3(40, 30, 0.2f);
 
 		var scoreObject = new GameObject("ScoreManager");
-		var score = Add<ScoreManager>(scoreObject);
+		var score = scoreObject.AddComponent<ScoreManager>();
 		var winPanel = new GameObject("WinPanel");
-		score.scoreLabel = Add<UILabel>(Make("Score", winPanel.transform, new Vector3(0, 100, 0)));
-		score.accuracyLabel = Add<UILabel>(Make("Accuracy", winPanel.transform, new Vector3(0, 50, 0)));
+		score.scoreLabel = Make("Score", winPanel.transform, new Vector3(0, 100, 0)).AddComponent<UILabel>();
+		score.accuracyLabel = Make("Accuracy", winPanel.transform, new Vector3(0, 50, 0)).AddComponent<UILabel>();
 		var next = Button("Next", winPanel.transform, new Vector3(100, -100, 0));
-		var nextLoad = Add<LoadLevelByName>(next);
+		var nextLoad = next.AddComponent<LoadLevelByName>();
 		next.GetComponent<UIButton>().onClick.Add(new EventDelegate(nextLoad, "LoadLevel"));
 		var toMenu = Button("Menu", winPanel.transform, new Vector3(-100, -100, 0));
-		var menuLoad = Add<LoadLevel>(toMenu);
+		var menuLoad = toMenu.AddComponent<LoadLevel>();
 		toMenu.GetComponent<UIButton>().onClick.Add(new EventDelegate(menuLoad, "Load"));
 		winPanel.SetActive(false);
 
 		var popupPanel = new GameObject("StickerPopUp");
 		var popup = Make("PopupImg", popupPanel.transform, Vector3.zero);
-		var popupTexture = Add<UITexture>(popup);
-		var stickerPopUp = Add<StickerPopUp>(popup);
+		var popupTexture = popup.AddComponent<UITexture>();
+		var stickerPopUp = popup.AddComponent<StickerPopUp>();
 		stickerPopUp.StickerScenes = StickerFolders.Select(f => "Stickers").ToArray();
-		Add<LoadLevel>(popup).level = "Stickers";
-		Add<UIButton>(popup).onClick.Add(new EventDelegate(stickerPopUp, "Load"));
+		popup.AddComponent<LoadLevel>().level = "Stickers";
+		popup.AddComponent<UIButton>().onClick.Add(new EventDelegate(stickerPopUp, "Load"));
 		popupPanel.SetActive(false);
 
 		var spawnerObject = new GameObject("TargetSpawner");
-		var spawner = Add<TargetSpawner>(spawnerObject);
+		var spawner = spawnerObject.AddComponent<TargetSpawner>();
 		spawner.spawnPoint = Make("SpawnPoint", null, new Vector3(0, 0, -10)).transform;
 		spawner.LoadLevel = nextLoad;
 		spawner.clickArea = clickArea;
@@ -199,7 +197,7 @@ public static class Scenes
 			new LevelDesc { name = "Level 2", targets = new[] { GlassRow(shootParticle, startPos), Row(shootParticle, 2) } },
 			new LevelDesc { name = "Level 3", targets = new[] { KeeperRow(shootParticle) } }
 		};
-		var unlock = Add<UnlockSticker>(spawnerObject);
+		var unlock = spawnerObject.AddComponent<UnlockSticker>();
 		unlock.PopupImg = popupTexture;
 		unlock.StickerPopUp = popupPanel;
 		unlock.texturePaths = StickerFolders.ToList();
@@ -208,7 +206,7 @@ public static class Scenes
 	static GameObject Particle(string name, float lifetime)
 	{
 		var particle = EngineHost.MakePrefab(name);
-		Add<DestroyAfter>(particle).time = lifetime;
+		particle.AddComponent<DestroyAfter>().time = lifetime;
 		return particle;
 	}
 
@@ -219,11 +217,11 @@ public static class Scenes
 		for (int i = 0; i < count; i++)
 		{
 			var target = Make("Target " + (i + 1), row.transform, new Vector3(2 * i - count + 1, 1.5f, 0));
-			var box = Add<BoxCollider>(target);
+			var box = target.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = new Vector3(1.2f, 1.2f, 1.2f);
-			Add<Animator>(target);
-			Add<OnTargetHit>(target).shootParticle = shootParticle;
+			target.AddComponent<Animator>();
+			target.AddComponent<OnTargetHit>().shootParticle = shootParticle;
 		}
 		return row;
 	}
@@ -233,10 +231,10 @@ public static class Scenes
 	{
 		var row = Row(shootParticle, 3);
 		var glass = Make("Glass", row.transform.GetChild(1), new Vector3(0, 0, 1.5f));
-		var trigger = Add<BoxCollider>(glass);
+		var trigger = glass.AddComponent<BoxCollider>();
 		trigger.isTrigger = true;
 		trigger.size = new Vector3(1.4f, 1.4f, 0.5f);
-		var onGlass = Add<OnGlassHit>(glass);
+		var onGlass = glass.AddComponent<OnGlassHit>();
 		onGlass.ballTag = "Ball";
 		onGlass.ballStartPos = ballStartPos;
 		onGlass.glassMask = 1 << GlassLayer;
@@ -244,8 +242,8 @@ public static class Scenes
 		{
 			var pane = Make("Pane " + (i + 1), glass.transform, new Vector3(i * 0.6f - 0.3f, 0, 0));
 			pane.layer = GlassLayer;
-			Add<Rigidbody>(pane).isKinematic = true;
-			Add<BoxCollider>(pane).size = new Vector3(0.6f, 1.2f, 0.1f);
+			pane.AddComponent<Rigidbody>().isKinematic = true;
+			pane.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.1f);
 		}
 		return row;
 	}
@@ -255,51 +253,51 @@ public static class Scenes
 	{
 		var bot = EngineHost.MakePrefab("Bot");
 		bot.tag = "Player";
-		var body = Add<Rigidbody>(bot);
+		var body = bot.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
-		Add<BoxCollider>(bot).size = new Vector3(0.8f, 1.6f, 0.5f);
-		Add<Animator>(bot);
-		Add<AnimTriggers>(bot);
-		var onHit = Add<OnHit>(bot);
+		bot.AddComponent<BoxCollider>().size = new Vector3(0.8f, 1.6f, 0.5f);
+		bot.AddComponent<Animator>();
+		bot.AddComponent<AnimTriggers>();
+		var onHit = bot.AddComponent<OnHit>();
 		onHit.force = new Vector3(0, 300, -300);
 		var bones = new List<Rigidbody>();
 		foreach (var bone in new[] { "Head", "Torso" })
 		{
 			var boneObject = Make(bone, bot.transform, new Vector3(0, bone == "Head" ? 0.6f : 0, 0));
-			var boneBody = Add<Rigidbody>(boneObject);
+			var boneBody = boneObject.AddComponent<Rigidbody>();
 			boneBody.isKinematic = true;
-			Add<BoxCollider>(boneObject).enabled = false;
+			boneObject.AddComponent<BoxCollider>().enabled = false;
 			bones.Add(boneBody);
 		}
 		onHit.boneRig = bones.ToArray();
 
 		var row = Row(shootParticle, 3);
 		var keeper = Make("Keeper", row.transform.GetChild(1), new Vector3(0, -0.7f, 3));
-		Add<BotSpawner>(keeper).bot = bot;
+		keeper.AddComponent<BotSpawner>().bot = bot;
 		Object.Instantiate(bot, Vector3.zero, Quaternion.identity).transform.parent = keeper.transform;
 		keeper.transform.GetChild(0).localPosition = Vector3.zero;
 		var jump = Make("JumpTrigger", keeper.transform, new Vector3(0, 3, 0));
-		Add<Rigidbody>(jump);
-		Add<BoxCollider>(jump).isTrigger = true;
+		jump.AddComponent<Rigidbody>();
+		jump.AddComponent<BoxCollider>().isTrigger = true;
 		return row;
 	}
 
 	static void Stickers()
 	{
 		var dim = new GameObject("ScreenDim");
-		Add<RawImage>(dim).color = new Color(0, 0, 0, 0);
+		dim.AddComponent<RawImage>().color = new Color(0, 0, 0, 0);
 		dim.SetActive(false);
-		Add<LoadSceneOnBack>(new GameObject("BackHandler")).sceneName = "Menu";
+		new GameObject("BackHandler").AddComponent<LoadSceneOnBack>().sceneName = "Menu";
 		int x = 0;
 		foreach (string folder in StickerFolders)
 			foreach (Texture art in Resources.LoadAll<Texture>(folder))
 			{
 				var sticker = Make("Sticker", null, new Vector3(x++ * 2 - 3, 0, 0));
-				Add<Sticker>(sticker);
+				sticker.AddComponent<Sticker>();
 				var unlocked = Make(art.name, sticker.transform, Vector3.zero);
-				Add<SpriteRenderer>(unlocked).sprite = new Sprite(art.name);
-				var showcase = Add<ShowcaseSticker>(unlocked);
+				unlocked.AddComponent<SpriteRenderer>().sprite = new Sprite(art.name);
+				var showcase = unlocked.AddComponent<ShowcaseSticker>();
 				showcase.ScreenDim = dim;
 				showcase.ShowcaseLayer = 10;
 				unlocked.SetActive(false);
