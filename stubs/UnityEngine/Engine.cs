@@ -75,9 +75,10 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> Live() { return objects.Where(go => !go.destroyed && !go.transform.root.gameObject.prefab); }
 
-		static List<MonoBehaviour> Scripts()
+		// The components of type T on active objects in the scene.
+		internal static List<T> Active<T>()
 		{
-			return Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+			return Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
 		}
 
 		// One frame of dt seconds.
@@ -86,14 +87,14 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (var mb in Scripts().Where(mb => !mb.awoken))
+			foreach (var mb in Active<MonoBehaviour>().Where(mb => !mb.awoken))
 			{
 				mb.awoken = true;
 				Send(mb, "Awake");
 				if (mb.enabled) Send(mb, "OnEnable");
 			}
 			Physics.Step(Time.deltaTime);
-			foreach (var mb in Scripts().Where(mb => mb.enabled && !mb.started && !mb.destroyed))
+			foreach (var mb in Active<MonoBehaviour>().Where(mb => mb.enabled && !mb.started))
 			{
 				mb.started = true;
 				Send(mb, "Start");
@@ -121,8 +122,8 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (var mb in Scripts().Where(mb => mb.enabled && mb.started))
-				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, message);
+			foreach (var mb in Active<MonoBehaviour>().Where(mb => mb.enabled && mb.started))
+				if (mb.gameObject.activeInHierarchy) Send(mb, message);
 		}
 
 		static void LoadPending()

@@ -44,8 +44,7 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = EngineHost.Live().Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.components).Where(type.IsInstanceOfType).ToArray();
+			var found = EngineHost.Active<Component>().Where(type.IsInstanceOfType).ToArray();
 			Array result = Array.CreateInstance(type, found.Length);
 			Array.Copy(found, result, found.Length);
 			return (Object[])result;
@@ -70,12 +69,7 @@ namespace UnityEngine
 			map[original.transform] = go.transform;
 			go.transform.Attach(parent);
 			foreach (Component c in original.components.Where(c => !(c is Transform)))
-			{
-				var made = (Component)Activator.CreateInstance(c.GetType(), true);
-				made.gameObject = go;
-				go.components.Add(made);
-				map[c] = made;
-			}
+				map[c] = go.Create(c.GetType());
 			foreach (Transform child in original.transform) CopyStructure(child.gameObject, go.transform, map);
 			return go;
 		}
@@ -144,6 +138,11 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.type) == null) AddComponent(r.type);
+			return Create(type);
+		}
+
+		internal Component Create(Type type)
+		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);

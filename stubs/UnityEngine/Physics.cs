@@ -103,15 +103,10 @@ namespace UnityEngine
 			touching.Clear();
 		}
 
-		static List<T> Active<T>() where T : Component
-		{
-			return EngineHost.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
-		}
-
 		internal static void Step(float dt)
 		{
 			if (dt <= 0) return;
-			foreach (var body in Active<Rigidbody>())
+			foreach (var body in EngineHost.Active<Rigidbody>())
 			{
 				if (!body.isKinematic)
 				{
@@ -121,7 +116,7 @@ namespace UnityEngine
 				}
 				body.acceleration = Vector3.zero;
 			}
-			var colliders = Active<Collider>().Where(c => c.enabled).ToList();
+			var colliders = EngineHost.Active<Collider>().Where(c => c.enabled).ToList();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -188,7 +183,7 @@ namespace UnityEngine
 		static RaycastHit[] Cast(Ray ray, float radius, float maxDistance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
-			foreach (var c in Active<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0))
+			foreach (var c in EngineHost.Active<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0))
 			{
 				float t = Enter(ray, c, radius);
 				if (t >= 0 && t <= maxDistance)
