@@ -108,7 +108,6 @@ public static class Scenes
 
 	static void GameLevel()
 	{
-		var kick = new AudioClip("kick", 0.3f);
 		var camPositions = new GameObject("CameraPositions").transform;
 		var ballSpawns = new GameObject("BallSpawns").transform;
 		for (int i = 0; i < 3; i++)
@@ -119,7 +118,7 @@ public static class Scenes
 		}
 		var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
 		cameraObject.transform.position = camPositions.GetChild(0).position;
-		cameraObject.transform.rotation = Quaternion.Euler(0, 180, 0);
+		cameraObject.transform.rotation = camPositions.GetChild(0).rotation;
 		cameraObject.AddComponent<Camera>();
 		var cameraMovement = cameraObject.AddComponent<CameraMovement>();
 		cameraMovement.camPosContainer = camPositions;
@@ -137,7 +136,7 @@ public static class Scenes
 		shoot.kickForce = 2000;
 		shoot.kickMask = 1 << KickLayer;
 		shoot.ballAreaMask = 1 << BallAreaLayer;
-		shoot.kick = kick;
+		shoot.kick = new AudioClip("kick", 0.3f);
 		shoot.hits = new[] { new AudioClip("hit 1", 0.5f), new AudioClip("hit 2", 0.5f) };
 		creator.ball = ball;
 
