@@ -133,7 +133,7 @@ public static class Scenes
 		ball.AddComponent<Rigidbody>().isKinematic = true;
 		ball.AddComponent<SphereCollider>().radius = 0.25f;
 		var shoot = ball.AddComponent<ShootBall>();
-		shoot.kickForce = 2000;
+		shoot.kickForce = 40;
 		shoot.kickMask = 1 << KickLayer;
 		shoot.ballAreaMask = 1 << BallAreaLayer;
 		shoot.kick = new AudioClip("kick", 0.3f);

@@ -185,11 +185,11 @@ public class ShootBall : MonoBehaviour
             var force = (hit.point - transform.position);
             GetComponent<Rigidbody>().isKinematic = false;
 
-            // Normalized force applied as a continuous force, so click kicks have a fixed strength
+            // Normalized force applied as an impulse, so click kicks have a fixed strength
             // whatever the distance.
             var ultimateForce = force.normalized * kickForce;
 
-            GetComponent<Rigidbody>().AddForce(ultimateForce);
+            GetComponent<Rigidbody>().AddForce(ultimateForce, ForceMode.Impulse);
             Singleton<AudioManager>.Instance.Play(kick);
             Destroy(gameObject, destroyAfter);
             ballCreator.CreateBallAfter(0.1f);

@@ -75,6 +75,7 @@ public class EngineJobsTests
 		new GameObject("Child").transform.parent = fewer.transform;
 		Program.Run(0.3f);
 		Assert.True(after && empty && fewer);
+		Assert.True(empty.HasChildren() && !after.HasChildren());
 		Object.Destroy(emptyChild);
 		Object.Destroy(fewerChild);
 		Program.Run(0.1f);
