@@ -30,7 +30,7 @@ public class OnGlassHit : MonoBehaviour
                 foreach (var hit0 in hit)
                 {
                     if (hit0.rigidbody.isKinematic == false)
-                        break;
+                        continue;
 
                     hit0.rigidbody.isKinematic = false;
                     hit0.rigidbody.AddForceAtPosition(velocity * 0.5f, hit0.point, ForceMode.Impulse);

@@ -26,7 +26,7 @@ public class ScoreManager: MonoBehaviour
         score -= ((int)ballsKicked - (int)targetsHit) * 50;
         score = score < 0 ? 0 : score;
         scoreLabel.text = score.ToString();
-        // With no kicks this divides 0 by 0 as floats and does not throw.
-        accuracyLabel.text = (int)(targetsHit / ballsKicked * 100) + "%";
+        // With no kicks the accuracy is 0.
+        accuracyLabel.text = (int)(ballsKicked > 0 ? targetsHit / ballsKicked * 100 : 0) + "%";
     }
 }

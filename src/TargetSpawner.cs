@@ -146,9 +146,7 @@ public class TargetSpawner : MonoBehaviour
         else if (levels.Length > 0)
         {
             currentLevelTarget = levels[0];
-            // Keeps the requested name even when the first level is used, so stars are saved under
-            // that name, possibly an empty one.
-            _currentLevel = level;
+            _currentLevel = currentLevelTarget.name;
             _targetRows = currentLevelTarget.targets;
             Debug.LogWarning("Level named: " + level + " not found! Set to first level");
         }
