@@ -274,8 +274,8 @@ public static class Scenes
 		var row = Row(shootParticle, 3);
 		var keeper = Make("Keeper", row.transform.GetChild(1), new Vector3(0, -0.7f, 3));
 		keeper.AddComponent<BotSpawner>().bot = bot;
-		Object.Instantiate(bot, Vector3.zero, Quaternion.identity).transform.parent = keeper.transform;
-		keeper.transform.GetChild(0).localPosition = Vector3.zero;
+		// The spawner places the first bot as it places each new one.
+		keeper.SendMessage("instantiateNew");
 		var jump = Make("JumpTrigger", keeper.transform, new Vector3(0, 3, 0));
 		jump.AddComponent<Rigidbody>();
 		jump.AddComponent<BoxCollider>().isTrigger = true;
