@@ -35,19 +35,19 @@ public class CameraMovement : MonoBehaviour {
 
 		// Random.Range with int arguments excludes the upper bound, so with 4 children the index
 		// is 0 to 3. The container must have at least one child.
-		int RANDOM_TARGET_INDEX = Random.Range(0, camPosList.Count);
+		int randomTargetIndex = Random.Range(0, camPosList.Count);
 		
 		// If the random camera position is the same as the current camera position just select the left or the right one.
-		if (camera.transform.position == camPosList[RANDOM_TARGET_INDEX].position) {
+		if (camera.transform.position == camPosList[randomTargetIndex].position) {
 			// Falls back to the next index, or the previous one when already at the last. With a
 			// single position the index becomes -1 and the list lookup throws.
-			RANDOM_TARGET_INDEX = (RANDOM_TARGET_INDEX < camPosList.Count - 1) ? RANDOM_TARGET_INDEX + 1 : RANDOM_TARGET_INDEX - 1;
+			randomTargetIndex = (randomTargetIndex < camPosList.Count - 1) ? randomTargetIndex + 1 : randomTargetIndex - 1;
 		}
 		
 		// Starts a camera movement coroutine that lerps through the current camera position and the selected target position.
-		StartCoroutine(cameraMovement(RANDOM_TARGET_INDEX, moveSpeed));
+		StartCoroutine(cameraMovement(randomTargetIndex, moveSpeed));
 
-		return RANDOM_TARGET_INDEX;
+		return randomTargetIndex;
 
 
 	}

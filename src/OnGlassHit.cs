@@ -22,18 +22,18 @@ public class OnGlassHit : MonoBehaviour
             // the whole flight path.
             Ray ray = new Ray(ballStartPos.position, other.transform.position - ballStartPos.position);
             
-            RaycastHit[] hit = Physics.SphereCastAll(ray,0.07f, Mathf.Infinity, glassMask);
-            if (hit.Length > 0)
+            RaycastHit[] hits = Physics.SphereCastAll(ray,0.07f, Mathf.Infinity, glassMask);
+            if (hits.Length > 0)
             {
                 // Each released pane gets half of the ball's momentum as an impulse.
-                var velocity = other.attachedRigidbody.velocity * other.attachedRigidbody.mass;
-                foreach (var hit0 in hit)
+                var momentum = other.attachedRigidbody.velocity * other.attachedRigidbody.mass;
+                foreach (var hit in hits)
                 {
-                    if (hit0.rigidbody.isKinematic == false)
+                    if (hit.rigidbody.isKinematic == false)
                         continue;
 
-                    hit0.rigidbody.isKinematic = false;
-                    hit0.rigidbody.AddForceAtPosition(velocity * 0.5f, hit0.point, ForceMode.Impulse);
+                    hit.rigidbody.isKinematic = false;
+                    hit.rigidbody.AddForceAtPosition(momentum * 0.5f, hit.point, ForceMode.Impulse);
                 }
                 // This scores whenever the cast finds any glass, even panes that were already
                 // released.

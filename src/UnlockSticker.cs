@@ -64,16 +64,16 @@ public class UnlockSticker : MonoBehaviour
 			StickerPopUp.SetActive(true);
 		}
 
-		int index2 = UnityEngine.Random.Range(0, lockedStickers.Count);
-		Debug.Log("======================= Unlocked sticker: " + lockedStickers[index2].name + " ==============================");
+		int stickerIndex = UnityEngine.Random.Range(0, lockedStickers.Count);
+		Debug.Log("======================= Unlocked sticker: " + lockedStickers[stickerIndex].name + " ==============================");
 		// The scene follows the picked path's place in texturePaths, since tPaths is reordered by swaps.
 		PopupImg.GetComponent<StickerPopUp>().SetSceneID(texturePaths.IndexOf(tPaths[index]));
-		PopupImg.GetComponent<StickerPopUp>().SetUnlockedSticker(lockedStickers[index2].name);
-		PopupImg.mainTexture = lockedStickers[index2];
+		PopupImg.GetComponent<StickerPopUp>().SetUnlockedSticker(lockedStickers[stickerIndex].name);
+		PopupImg.mainTexture = lockedStickers[stickerIndex];
 
 		// The unlock flag is "Sticker" plus the texture name. 1 means unlocked, and 0 or absent
 		// means locked.
-		PlayerPrefs.SetInt(key + lockedStickers[index2].name, 1);
+		PlayerPrefs.SetInt(key + lockedStickers[stickerIndex].name, 1);
 		PlayerPrefs.Save();
 		PlayerPrefs.SetInt("StickersUnlockedTotal", PlayerPrefs.GetInt("StickersUnlockedTotal", 0) + 1);
 		PlayerPrefs.SetInt("StickersUnlockedThisSession", PlayerPrefs.GetInt("StickersUnlockedThisSession", 0) + 1);
