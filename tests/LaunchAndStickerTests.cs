@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The scripts' own gaps and slips, mended, and the start.
-public class GapsTests
+// The banner and launch count at start, back in a level, a sticker won, and the player's own start.
+public class LaunchAndStickerTests
 {
 	[Fact]
 	public void TheBannerFetcherLogsTheCampaignOrTheError()

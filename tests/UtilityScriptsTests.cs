@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Sound, scene changes, timed removal and prefs resets, as the scripts drive the engine.
-public class EngineJobsTests
+public class UtilityScriptsTests
 {
 	[Fact]
 	public void AudioManagerPlaysOnAnEmitterAndAtAPointUntilTheClipEnds()
