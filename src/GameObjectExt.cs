@@ -8,7 +8,7 @@ public static class GameObjectExt
     /// </summary>
     public static bool HasChildren(this GameObject gameObject)
     {
-        return gameObject.GetComponentsInChildren<Transform>().Length > 1;
+        return gameObject.HasChildren(1);
     }
 
     public static bool HasChildren(this GameObject gameObject, int moreThan)
